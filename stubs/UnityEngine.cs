@@ -74,29 +74,21 @@ public class MonoBehaviour : Component
     public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
 }
 
-public class Collision2D
+public class Collision2D { public GameObject gameObject; }
+
+public class WaitForSeconds(float seconds)
 {
-    public GameObject gameObject;
+    internal float seconds = seconds;
 }
 
-public class WaitForSeconds
+public struct Vector3(float x, float y, float z = 0)
 {
-    internal float seconds;
-    public WaitForSeconds(float seconds) => this.seconds = seconds;
-}
-
-public struct Vector3
-{
-    public float x, y, z;
-    public Vector3(float x, float y, float z = 0) => (this.x, this.y, this.z) = (x, y, z);
+    public float x = x, y = y, z = z;
     public static Vector3 operator +(Vector3 a, Vector3 b) => new(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator *(Vector3 a, float d) => new(a.x * d, a.y * d, a.z * d);
 }
 
-public struct Quaternion
-{
-    public static Quaternion identity;
-}
+public struct Quaternion { public static Quaternion identity; }
 
 public static class Mathf
 {

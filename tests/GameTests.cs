@@ -22,12 +22,10 @@ public class GameTests
         MainMenuController.highScore = 7;
         Program.Boot();
         Assert.Equal("7", Label);
-        Program.Run("StartGame");
-        Assert.Equal("Game", Engine.scene);
-        Program.Run("ExitToMenu");
-        Application.hasQuit = false;
         Program.Run("ExitGame");
         Assert.True(Application.hasQuit);
+        Program.Run("StartGame");
+        Assert.Equal("Game", Engine.scene);
     }
 
     [Fact]
@@ -91,7 +89,10 @@ public class GameTests
         Enemies.Single().transform.position = player.transform.position;
         MainMenuController.score = 12;
         MainMenuController.highScore = 0;
-        Program.Run("70");
+        Program.Run("");
+        Program.Run("30 Space");
+        Assert.DoesNotContain(Engine.objects, o => o.name == "Laser");
+        Program.Run("40");
         Assert.Equal("MainMenu", Engine.scene);
         Assert.Equal(MainMenuController.score.ToString(), Label);
     }
