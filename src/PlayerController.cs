@@ -83,9 +83,7 @@ public class PlayerController : MonoBehaviour
 
         MainMenuController.highScore = Mathf.Max(MainMenuController.score, MainMenuController.highScore);
 
-        MainMenuController mainMenu = FindObjectOfType<MainMenuController>();
-
-        mainMenu.ExitToMenu();
+        FindObjectOfType<MainMenuController>().ExitToMenu();
 
     }
 }
